@@ -93,7 +93,7 @@ public static class Game
             if (o.GetComponent<Camera>() is Camera camera)
                 view = $"\ncamera at {Show(o.transform.position)} size {camera.orthographicSize:0.00}";
             if (o.GetComponent<Canvas>() is Canvas canvas)
-                canvases.Add($"{o.name} {(canvas.enabled ? "on" : "off")}");
+                canvases.Add($"{o.name} {(canvas.enabled && o.activeInHierarchy ? "on" : "off")}");
         }
         if (pickups.Count > 0)
             s.Append("\npickups: " + string.Join(", ", pickups));

@@ -70,6 +70,9 @@ public static class Scenes
         pause.popupMenu = Menu("Quit Menu", ("Quit Yes", pause.Exit_Game), ("Quit No", pause.No_Press));
         pause.popupMmMenu = Menu("Main Menu Prompt", ("Main Menu Yes", pause.Exit_Mm), ("Main Menu No", pause.No_Press_Mm));
         (pause.Pause_Menu, pause.Quit_Menu, pause.Quit_MM_Menu) = (pause.pauseMenu.gameObject, pause.popupMenu.gameObject, pause.popupMmMenu.gameObject);
+        // Hidden in the scene until PauseScript.Start shows them and hides their canvases instead.
+        foreach (var menu in new[] { pause.Pause_Menu, pause.Quit_Menu, pause.Quit_MM_Menu })
+            menu.SetActive(false);
         (pause.resume, pause.quitFromPause, pause.quitMM, pause.reset) = (Find("Resume").GetComponent<Button>(), Find("Quit").GetComponent<Button>(), Find("Main Menu").GetComponent<Button>(), Find("Reset").GetComponent<Button>());
     }
 
