@@ -51,7 +51,7 @@ public static class Game
     /// <summary>A click lands in a frame of its own, when the button and its canvas are enabled.</summary>
     static string Click(string name)
     {
-        var button = Engine.Objects.Where(o => o.name == name).Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b != null);
+        var button = Scenes.Find(name)?.GetComponent<Button>();
         if (button == null)
             return $"no button: {name}";
         if (!button.enabled || !button.GetComponentInParent<Canvas>().enabled || !button.gameObject.activeInHierarchy)
@@ -75,8 +75,9 @@ public static class Game
             {
                 var cone = Engine.Objects.Where(x => x.transform.parent == o.transform).Select(x => x.GetComponent<BoxCollider2D>()).First(c => c != null);
                 var eye = o.GetComponent<ConeOfVision>();
+                var body = o.GetComponent<Rigidbody2D>();
                 var anim = new[] { "isJumping", "isRunning", "isDashing" }.FirstOrDefault(o.GetComponent<Animator>().GetBool) ?? "idle";
-                s.Append($"\n{o.name}: at {Show(o.transform.position)} velocity {Show(o.GetComponent<Rigidbody2D>().velocity)} speed {p.MovementSpeed:0.##} jump {p.JumpForce:0.##} gravity {o.GetComponent<Rigidbody2D>().gravityScale}");
+                s.Append($"\n{o.name}: at {Show(o.transform.position)} velocity {Show(body.velocity)} speed {p.MovementSpeed:0.##} jump {p.JumpForce:0.##} gravity {body.gravityScale}");
                 s.Append($" curses {string.Join(' ', p.CurseElements ?? new int[0])} colour {Show(o.GetComponent<SpriteRenderer>().color)} facing {(o.transform.localScale.x > 0 ? "left" : "right")} {anim}");
                 s.Append($" cone {cone.size.x * Mathf.Abs(cone.transform.lossyScale.x):0.##}x{cone.size.y * Mathf.Abs(cone.transform.lossyScale.y):0.##} sees {(eye.isDetected ? eye.DetectedObject.name : "nobody")}");
             }
