@@ -290,15 +290,20 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Called on the detected player; it keeps its own speed to restore after dashDuration.
+    /// Called on the detected player; it keeps its own speed to restore after dashDuration. A player
+    /// already dashing keeps the restore of the dash it is in, as its speed is already boosted.
     /// </summary>
     public void Dash(float DashHorizontal, float DashSpeed,float dashDuration)
     {
+        bool wasDashing = isDashing;
         isDashing = true;
         float originalSpeed = MovementSpeed;
         Horizontal = DashHorizontal;
         MovementSpeed = DashSpeed;
-        StartCoroutine(StopDash(dashDuration, originalSpeed));
+        if (wasDashing == false)
+        {
+            StartCoroutine(StopDash(dashDuration, originalSpeed));
+        }
     }
 
     /// <summary>

@@ -75,9 +75,11 @@ public class LevelTests
         Assert.Equal(Color.green, Two.GetComponent<SpriteRenderer>().color);
         Run("1 Space", "2");
         Assert.True(Body(Two).velocity.y > 9);
-        Run("1 LeftShift");
+        Run("1 RightAlt", "1 LeftShift");
         Assert.Equal(15, Two.MovementSpeed);
-        Run("10", "1 S LeftShift");
+        Run("10");
+        Assert.Equal(5, Two.MovementSpeed);
+        Run("1 S LeftShift");
         Assert.Equal(20, Body(Two).gravityScale);
         Run("60", "1 A");
         Assert.False(One.GetComponent<ConeOfVision>().isDetected);
