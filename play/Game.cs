@@ -92,7 +92,7 @@ public static class Game
                 pickups.Add($"x {o.transform.position.x} " + (pickup != null ? $"present {pickup.transform.localEulerAngles.z % 360}°" : "gone"));
             }
             if (o.GetComponent<Camera>() is Camera camera)
-                view = $"\ncamera at {Show(o.transform.position)} size {camera.orthographicSize:0.00}";
+                view = $"\ncamera at {Show(o.transform.position)} z {o.transform.position.z:0.00} size {camera.orthographicSize:0.00}";
             if (o.GetComponent<Canvas>() is Canvas canvas)
                 canvases.Add($"{o.name} {(canvas.enabled && o.activeInHierarchy ? "on" : "off")}");
         }

@@ -8,8 +8,9 @@ public class CameraBehaviour : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Start runs once, so this only nudges the camera a deltaTime fraction toward
-        // CameraPosition.
+        // Both targets start at the camera's own place, so its x and z stay as the scene set them;
+        // the lerp toward CameraPosition therefore leaves the camera where it is.
+        CameraPosition = CameraPosition2 = transform.position;
         transform.position = Vector3.Lerp(transform.position, CameraPosition, Time.deltaTime);
         Camera.main.orthographicSize = Mathf.Lerp(Camera.main.orthographicSize, 5.4f, Time.deltaTime * 20);
     }
@@ -39,8 +40,8 @@ public class CameraBehaviour : MonoBehaviour
 
         if (Player1.position.x > Player2.position.x)
         {
-            // The x padding only feeds the zoom; CameraPosition.x is never assigned, so the camera
-            // only tracks vertically.
+            // The x padding only feeds the zoom; CameraPosition.x keeps the camera's starting x, so
+            // the camera only tracks vertically.
             Player1_Tweaked.x = Player1.position.x + 3.0f;
             Player2_Tweaked.x = Player2.position.x - 3.0f;
         }
@@ -56,7 +57,7 @@ public class CameraBehaviour : MonoBehaviour
         }
         else if (CameraPosition.y + Camera.main.orthographicSize >= 10.8f) //if camera is over ground
         {
-            // CameraPosition2 x and z are never assigned, so this snaps the camera to the origin
+            // CameraPosition2 keeps the camera's starting x and z, so this snaps the camera to y 0
             // and pins the size at the 10.8 maximum.
             CameraPosition2.y = 0.0f;
             transform.position = CameraPosition2;
@@ -64,14 +65,10 @@ public class CameraBehaviour : MonoBehaviour
         }
         else
         {
-            // Clamps the target to the -5.4 floor; the lerp below still moves toward it this
-            // frame.
+            // Clamps the target to the -5.4 floor and still moves toward it this frame.
             CameraPosition.y = -5.4f;
+            transform.position = Vector3.Lerp(transform.position, CameraPosition, Time.deltaTime);
         }
-
-        // This runs every frame, so the first branch lerps twice per frame, and after a snap the
-        // camera heads straight back toward CameraPosition.
-        transform.position = Vector3.Lerp(transform.position, CameraPosition, Time.deltaTime);
 
         //Zoom if statements
 
@@ -89,12 +86,12 @@ public class CameraBehaviour : MonoBehaviour
         }
         else if(Mathf.Abs(Player1_Tweaked.y - Player2_Tweaked.y) > Camera.main.orthographicSize * 2) //we dont want a lerp here a it imediatly zooms in we want a smooth out
         {
-            // A gap beyond 2.1 times the size grows by 0.1 per frame; between 2 and 2.1 it grows
-            // by 0.015, and only that slower step checks the 10.8 cap.
+            // A gap beyond 2.1 times the size grows by 0.1 per frame and one between 2 and 2.1 by
+            // 0.015; both stop at the 10.8 cap.
             if (Mathf.Abs(Player1_Tweaked.y - Player2_Tweaked.y) > Camera.main.orthographicSize * 2.1f) //if calc distence is > current spatial distence
             {
 
-                Camera.main.orthographicSize = Camera.main.orthographicSize + 0.1f; //lets zoom it out increamentaly
+                Camera.main.orthographicSize = Mathf.Min(Camera.main.orthographicSize + 0.1f, 10.8f); //lets zoom it out increamentaly
 
             }
             else if (Camera.main.orthographicSize >= 10.8f) //if it becomes too big we want to stop it exactly in size at 10.8

@@ -148,7 +148,12 @@ public class LevelTests
         Run("100 A");
         Assert.True(Camera.main.orthographicSize > 6);
         Run("100 D", "150");
-        Assert.Equal(5.4f, Camera.main.orthographicSize);
+        Assert.Equal((5.4f, -10f), (Camera.main.orthographicSize, View.position.z));
+        // Zoomed out at the right edge, player one behind player two lifts it with doubled jumps:
+        // the view tops 10.8 and snaps to y 0, keeping its x and z.
+        Game.Start();
+        Run("187 D RightArrow", "40 RightArrow", "35 D", "100", "1 Space RightShift", "3", "1 Space RightShift", "70");
+        Assert.Equal((0f, 0f, -10f), (View.position.x, View.position.y, View.position.z));
     }
 
     [Fact]

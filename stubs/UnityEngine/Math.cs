@@ -67,6 +67,8 @@ namespace UnityEngine
     {
         public static float Abs(float f) => Math.Abs(f);
 
+        public static float Min(float a, float b) => Math.Min(a, b);
+
         /// <summary>1 for zero and above, else -1.</summary>
         public static float Sign(float f) => f >= 0 ? 1 : -1;
 
