@@ -21,8 +21,8 @@ public class Respawner : MonoBehaviour {
             // the next check.
             if (gameObject.transform.childCount < 1)
             {
-                GameObject temp = Instantiate(respawnItem, gameObject.transform.position, Quaternion.identity) as GameObject;
-                temp.transform.parent = gameObject.transform;
+                GameObject spawnedItem = Instantiate(respawnItem, gameObject.transform.position, Quaternion.identity);
+                spawnedItem.transform.parent = gameObject.transform;
             }
 
             yield return new WaitForSeconds(waitTime);
