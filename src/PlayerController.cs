@@ -115,7 +115,6 @@ public class PlayerController : MonoBehaviour
         }
 
         //Moving left and right
-        Vector3 dir = (new Vector3(Horizontal, 0, 0)) * MovementSpeed * Time.deltaTime;
         // Horizontal speed is set directly each frame, overwriting any sideways velocity from
         // forces.
         rb.velocity = new Vector2(Horizontal * MovementSpeed, rb.velocity.y);
