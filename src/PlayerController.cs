@@ -30,7 +30,7 @@ public class PlayerController : MonoBehaviour
     private float Horizontal;
     private float Vertical;
     SpriteRenderer myImage;
-    float originalJumpSpeed;
+    float originalJumpForce;
     float originalMoveSpeed;
     public GameObject BottomObject;
 
@@ -60,7 +60,7 @@ public class PlayerController : MonoBehaviour
 
         // Saved after inspector values are applied so ResetJump and resetMoveSpeed can restore
         // them after changes.
-        originalJumpSpeed = JumpForce;
+        originalJumpForce = JumpForce;
         originalMoveSpeed = MovementSpeed;
         animator = GetComponent<Animator>();
     }
@@ -328,7 +328,7 @@ public class PlayerController : MonoBehaviour
 
     public void ResetJump()
     {
-        JumpForce = originalJumpSpeed;
+        JumpForce = originalJumpForce;
     }
 
     public void resetMoveSpeed()
