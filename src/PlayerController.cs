@@ -177,7 +177,7 @@ public class PlayerController : MonoBehaviour
                 }
             }
             // Speed before the boost, restored by StopDash; for a speed of 5 the dash runs at 15.
-            float temp = MovementSpeed;
+            float originalSpeed = MovementSpeed;
             MovementSpeed *= 3;
             isDashing = true;
 
@@ -188,7 +188,7 @@ public class PlayerController : MonoBehaviour
                 detector.DetectedObject.GetComponent<PlayerController>().Dash(Horizontal, MovementSpeed, DashDuration);
             }
 
-            StartCoroutine(StopDash(DashDuration, temp));
+            StartCoroutine(StopDash(DashDuration, originalSpeed));
           
         }
 
@@ -211,8 +211,8 @@ public class PlayerController : MonoBehaviour
                 detector.isDetected = false;
             }
 
-            float temp = Mathf.Abs(transform.localScale.x);
-            transform.localScale = new Vector3(-1*temp , transform.localScale.y, transform.localScale.z);
+            float scaleX = Mathf.Abs(transform.localScale.x);
+            transform.localScale = new Vector3(-1*scaleX , transform.localScale.y, transform.localScale.z);
         }
         if (Horizontal < 0)
         {
@@ -220,8 +220,8 @@ public class PlayerController : MonoBehaviour
             {
                 detector.isDetected = false;
             }
-            float temp = Mathf.Abs(transform.localScale.x);
-            transform.localScale = new Vector3(temp, transform.localScale.y, transform.localScale.z);
+            float scaleX = Mathf.Abs(transform.localScale.x);
+            transform.localScale = new Vector3(scaleX, transform.localScale.y, transform.localScale.z);
 
         }
 
