@@ -20,16 +20,16 @@ public class ConeOfVision : MonoBehaviour
         {
             // The detected object's controller is used, not this object's; possesed() is called on
             // every frame while detected.
-            PlayerController myController = DetectedObject.GetComponent<PlayerController>();
-            myController.possesed();
+            PlayerController detectedController = DetectedObject.GetComponent<PlayerController>();
+            detectedController.possesed();
         }
         else
         {
             if (DetectedObject != null){
-                PlayerController myController = DetectedObject.GetComponent<PlayerController>();
+                PlayerController detectedController = DetectedObject.GetComponent<PlayerController>();
                 // Called every frame after detection ends, as long as DetectedObject keeps its
                 // last value.
-                myController.PossesionOver();
+                detectedController.PossesionOver();
             }
             
         }
