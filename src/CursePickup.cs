@@ -24,7 +24,7 @@ public class CursePickup : MonoBehaviour {
         if (hit.gameObject.tag == "Player" || (hit.gameObject.tag == "Player2"))
         {
             PlayerController hittingPlayer = hit.gameObject.GetComponent<PlayerController>();//the hit object MUST have this script attached to it or an error occures
-            bool tmpBool;
+            bool alreadyReturned;
             // A curse applies only if the player isn't already carrying it and hasn't returned it
             // to the altar, so the scaling never compounds.
             if (CurseOne && hittingPlayer.CurseElements[0]==0) //adds a 30% slow
@@ -33,13 +33,13 @@ public class CursePickup : MonoBehaviour {
                 {
                     // Tag "Player" reads player one's altar record; the other tag reads player
                     // two's.
-                    tmpBool = AltarManager.instance.playerOneItems[0];
+                    alreadyReturned = AltarManager.instance.playerOneItems[0];
                 }
                 else
                 {
-                    tmpBool = AltarManager.instance.playerTwoItems[0];
+                    alreadyReturned = AltarManager.instance.playerTwoItems[0];
                 }
-                if (!tmpBool)
+                if (!alreadyReturned)
                 {
                     // Multiplies rather than sets: speed 10 becomes 7, and resetMoveSpeed at the
                     // altar undoes it.
@@ -53,13 +53,13 @@ public class CursePickup : MonoBehaviour {
             {
                 if (hit.gameObject.tag == "Player")
                 {
-                    tmpBool = AltarManager.instance.playerOneItems[1];
+                    alreadyReturned = AltarManager.instance.playerOneItems[1];
                 }
                 else
                 {
-                    tmpBool = AltarManager.instance.playerTwoItems[1];
+                    alreadyReturned = AltarManager.instance.playerTwoItems[1];
                 }
-                if (!tmpBool)
+                if (!alreadyReturned)
                 {
                     // Jump force 10 becomes 8.5.
                     hittingPlayer.JumpForce *= 0.85f;
@@ -70,13 +70,13 @@ public class CursePickup : MonoBehaviour {
             {
                 if (hit.gameObject.tag == "Player")
                 {
-                    tmpBool = AltarManager.instance.playerOneItems[2];
+                    alreadyReturned = AltarManager.instance.playerOneItems[2];
                 }
                 else
                 {
-                    tmpBool = AltarManager.instance.playerTwoItems[2];
+                    alreadyReturned = AltarManager.instance.playerTwoItems[2];
                 }
-                if (!tmpBool)
+                if (!alreadyReturned)
                 {
                     // Curse three only sets its flag and changes no stat.
                     hittingPlayer.CurseElements[2] = 1;
