@@ -12,7 +12,7 @@ public class UIAltarElements : MonoBehaviour
     public bool p4;
     public bool p5;
     public bool p6;
-    SpriteRenderer myIMage;
+    SpriteRenderer myImage;
     public Sprite[] Feedback;
     bool isVisible;
 
@@ -22,7 +22,7 @@ public class UIAltarElements : MonoBehaviour
 	void Start ()
     {
         AltarManagerInstance = AltarManager.instance;
-        myIMage = GetComponent<SpriteRenderer>();
+        myImage = GetComponent<SpriteRenderer>();
 	}
 	
 	// Update is called once per frame
@@ -56,12 +56,12 @@ public class UIAltarElements : MonoBehaviour
 
         if (isVisible)
         {
-            myIMage.color = new Color(1, 1, 1, 1);
+            myImage.color = new Color(1, 1, 1, 1);
         }
         else
         {
             // Zero alpha hides the sprite while keeping the object active.
-            myIMage.color = new Color(0, 0, 0, 0);
+            myImage.color = new Color(0, 0, 0, 0);
         }
 
 	}
