@@ -20,9 +20,9 @@ public class torchLight : MonoBehaviour {
     {
         if(hit.gameObject.tag == "Player2")
         {
-            float temp = transform.parent.transform.localScale.x;
-            float temp2 = hit.gameObject.transform.localScale.x;
-            if (Mathf.Sign(temp) == Mathf.Sign(temp2))
+            float ownerScaleX = transform.parent.transform.localScale.x;
+            float otherScaleX = hit.gameObject.transform.localScale.x;
+            if (Mathf.Sign(ownerScaleX) == Mathf.Sign(otherScaleX))
             {
                 // A ray test confirms the sight line before detection is set.
                 detector.CheckRaycastVision("Player2");
@@ -31,9 +31,9 @@ public class torchLight : MonoBehaviour {
 
         if (hit.gameObject.tag == "Player")
         {
-            float temp = transform.parent.transform.localScale.x;
-            float temp2 = hit.gameObject.transform.localScale.x;
-            if (Mathf.Sign(temp) == Mathf.Sign(temp2))
+            float ownerScaleX = transform.parent.transform.localScale.x;
+            float otherScaleX = hit.gameObject.transform.localScale.x;
+            if (Mathf.Sign(ownerScaleX) == Mathf.Sign(otherScaleX))
             {
                 detector.CheckRaycastVision("Player");
             }
