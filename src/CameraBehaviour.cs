@@ -3,14 +3,14 @@ using UnityEngine;
 public class CameraBehaviour : MonoBehaviour
 {
     private Vector3 CameraPosition;
-    private Vector3 CameraPosition2;
+    private Vector3 SnapPosition;
 
     // Use this for initialization
     void Start()
     {
         // Both targets start at the camera's own place, so its x and z stay as the scene set them;
         // the lerp toward CameraPosition therefore leaves the camera where it is.
-        CameraPosition = CameraPosition2 = transform.position;
+        CameraPosition = SnapPosition = transform.position;
         transform.position = Vector3.Lerp(transform.position, CameraPosition, Time.deltaTime);
         Camera.main.orthographicSize = Mathf.Lerp(Camera.main.orthographicSize, 5.4f, Time.deltaTime * 20);
     }
@@ -57,10 +57,10 @@ public class CameraBehaviour : MonoBehaviour
         }
         else if (CameraPosition.y + Camera.main.orthographicSize >= 10.8f) //if camera is over ground
         {
-            // CameraPosition2 keeps the camera's starting x and z, so this snaps the camera to y 0
+            // SnapPosition keeps the camera's starting x and z, so this snaps the camera to y 0
             // and pins the size at the 10.8 maximum.
-            CameraPosition2.y = 0.0f;
-            transform.position = CameraPosition2;
+            SnapPosition.y = 0.0f;
+            transform.position = SnapPosition;
             Camera.main.orthographicSize = 10.8f;
         }
         else
